@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The counter is zeroed on clear but never increased here, so callers cannot use it as a count.
+/// </summary>
+public static class Settlements
+{
+    public static int SettlementCounter = 0;
+
+    private static List<Settlement> _settlements;
+
+    public static List<Settlement> SettlementList
+    {
+        get
+        {
+            if (_settlements == null)
+                _settlements = new List<Settlement>();
+            return _settlements;
+        }
+        set => _settlements = value;
+    }
+
+    private static List<string> _usedSettlementNames;
+
+    public static List<string> UsedSettlementNames
+    {
+        get
+        {
+            if (_usedSettlementNames == null)
+                _usedSettlementNames = new List<string>();
+            return _usedSettlementNames;
+        }
+        set => _usedSettlementNames = value;
+    }
+
+    /// <summary>
+    /// Coordinates are not checked for duplicates and no name is assigned.
+    /// </summary>
+    public static Settlement GenerateSettlement(int px, int py)
+    {
+        Settlement s = new Settlement(px, py);
+        
+        SettlementList.Add(s);
+
+        return s;
+    }
+    
+    public static void ClearSettlements()
+    {
+        SettlementCounter = 0;
+        _settlements = null;
+    }
+}
