@@ -83,11 +83,10 @@ public class MapGenerator : MonoBehaviour
 
     public void Update()
     {
-        // A menu is only created if none named "PauseMenu" exists, so the prefab instance must
-        // carry that name to keep repeated presses from stacking menus.
+        // A menu is only created if no PauseMenu is open, so repeated presses do not stack menus.
         if (Input.GetButtonDown("Cancel"))
         {
-            if (GameObject.Find("PauseMenu") == null)
+            if (FindObjectOfType<PauseMenu>() == null)
             {
                 Instantiate(pauseMenu, GameObject.Find("Canvas").transform);
             }
@@ -232,10 +231,25 @@ public class MapGenerator : MonoBehaviour
         UnityEngine.Random.InitState(seed);
     }
 
+    /// <summary>
+    /// The map is square, small, medium or large. Other values leave the previous size.
+    /// </summary>
     private void WorldSizeDropDownUsage()
     {
         if (WorldSizeSelect != null)
         {
+            switch (WorldSizeSelect.value)
+            {
+                case 0:
+                    mapWidth = mapHeight = 100;
+                    break;
+                case 1:
+                    mapWidth = mapHeight = 150;
+                    break;
+                case 2:
+                    mapWidth = mapHeight = 200;
+                    break;
+            }
         }
     }
 
@@ -387,8 +401,8 @@ public class MapGenerator : MonoBehaviour
         // All earlier characters, arts and settlements are cleared before placing new ones.
         GameData.ClearData();
         
-        // The loop stops on SettlementCounter, but GenerateSettlement as shown never raises it.
-        // Rand can also pick the same point twice.
+        // The loop stops on SettlementCounter, which GenerateSettlement raises. Rand can pick the
+        // same point twice.
         while (Settlements.SettlementCounter < maxNumberOfSettlements
                && Settlements.SettlementCounter < possibleSettlementPoints.Count)
         {

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The counter is zeroed on clear but never increased here, so callers cannot use it as a count.
+/// The counter is zeroed on clear and raised for each settlement made, so callers can use it as a
+/// count.
 /// </summary>
 public static class Settlements
 {
@@ -34,12 +35,13 @@ public static class Settlements
     }
 
     /// <summary>
-    /// Coordinates are not checked for duplicates and no name is assigned.
+    /// Coordinates are not checked for duplicates; the settlement names itself and its faction.
     /// </summary>
     public static Settlement GenerateSettlement(int px, int py)
     {
         Settlement s = new Settlement(px, py);
         
+        SettlementCounter++;
         SettlementList.Add(s);
 
         return s;
