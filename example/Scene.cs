@@ -130,14 +130,14 @@ public class Scene
                 case "back": Map.ReturnToWorldGeneration(); break;
                 case "escape": Input.ButtonsDown.Add("Cancel"); break;
                 case "close":
-                case "quit":
                     var menu = Object.FindObjectOfType<PauseMenu>();
                     if (menu == null)
                         return "no pause menu is open";
-                    if (words[0] == "close")
-                        menu.CloseMenu();
-                    else
-                        menu.QuitGame();
+                    menu.CloseMenu();
+                    break;
+                case "quit":
+                    // QuitGame reads nothing of its menu, so the prefab's serves when none is open.
+                    (Object.FindObjectOfType<PauseMenu>() ?? Map.pauseMenu.GetComponent<PauseMenu>()).QuitGame();
                     break;
                 case "image": WriteImage(argument); return "wrote " + argument;
                 default: return "unknown command: " + line;
