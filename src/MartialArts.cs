@@ -4,8 +4,8 @@ using UnityEngine;
 using Random = UnityEngine.Random;
 
 /// <summary>
-/// Holds the generated arts; _martialArtsCount is used only in the generated names and nothing
-/// shown increases it.
+/// Holds the generated arts; _martialArtsCount counts them and is used only in the generated
+/// names.
 /// </summary>
 public static class MartialArts
 {
@@ -45,6 +45,8 @@ public static class MartialArts
 
             martialArt.Stances = GenerateStances();
 
+            _martialArtsCount++;
+            ArtsList.Add(martialArt);
             return martialArt;
         }
         catch (Exception)

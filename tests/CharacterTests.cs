@@ -52,7 +52,8 @@ public class CharacterTests
         Assert.Equal("Test Sect 1", second.ArtName);
         Assert.True(second.IsOrthodox);
         Assert.Null(MartialArts.GenerateMartialArt(null));
-        Assert.Equal("martial art 0 (unorthodox)", MartialArts.GenerateMartialArtName(false));
+        Assert.Equal(new[] { faction.AssociatedMartialArts[0], second }, MartialArts.ArtsList);
+        Assert.Equal("martial art 2 (unorthodox)", MartialArts.GenerateMartialArtName(false));
 
         Random.InitState(3);
         var counts = Enumerable.Range(0, 60).Select(_ => MartialArts.GenerateStances()).ToList();
