@@ -33,7 +33,7 @@ public static class Noise
         noiseGenerator = InitFastNoise(octaves, seed, lacunarity, gain, frequency);
 
         if (generateFallOff)
-            fallOffMap = Noise.GenerateFallOffMap(mapHeight);
+            fallOffMap = Noise.GenerateFallOffMap(mapWidth, mapHeight);
         else
         {
             fallOffMap = new float[mapWidth, mapHeight];
@@ -84,16 +84,16 @@ public static class Noise
     /// Distance from the centre is measured as a square, from -1 to 1 on each axis, so the falloff
     /// rises toward every edge.
     /// </summary>
-    public static float[,] GenerateFallOffMap(int size)
+    public static float[,] GenerateFallOffMap(int width, int height)
     {
-        float[,] fallOffMap = new float[size,size];
+        float[,] fallOffMap = new float[width,height];
 
-        for (int i = 0; i < size; i++)
+        for (int i = 0; i < width; i++)
         {
-            for (int j = 0; j < size; j++)
+            for (int j = 0; j < height; j++)
             {
-                float x = i / (float)size * 2 - 1;
-                float y = j / (float)size * 2 - 1;
+                float x = i / (float)width * 2 - 1;
+                float y = j / (float)height * 2 - 1;
 
                 float value = Mathf.Max(Mathf.Abs(x), Mathf.Abs(y));
                 fallOffMap[i, j] = Evaluate(value);

@@ -18,6 +18,8 @@ public class TerrainTests
         Assert.Equal(plain[20, 20], surrounded[20, 20]);
         Assert.All(surrounded.Cast<float>(), height => Assert.InRange(height, 0f, 1f));
         Assert.Equal(surrounded.Cast<float>().Count(height => height != 0), Noise.NonZeroHeightsNumber);
+        var wide = Noise.GenerateNoiseMap(60, 40, 7, 0.5f);
+        Assert.Equal((0f, 0f), (wide[59, 20], wide[30, 39]));
 
         var scene = new Scene();
         var texture = TextureGenerator.TextureFromColourMap(new Color[40 * 40], 40, 40);
