@@ -77,9 +77,8 @@ public class MartialArtists
             martial.LastName = DetermineLastName();
 
             martial.Faction = faction;
-            // A null faction throws here because Dictionary keys cannot be null, so the method
-            // then returns null.
-            martial.FactionRelationships.Add(faction, 100);
+            if (faction != null)
+                martial.FactionRelationships.Add(faction, 100);
             martial.MartialArts = arts;
 
             MartialArtistCounter++;

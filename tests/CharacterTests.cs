@@ -31,10 +31,12 @@ public class CharacterTests
         Assert.Equal(3, others.Select(m => m.LastName).Append(woman.LastName).Distinct().Count());
         Assert.Contains(MartialArtists.GenerateMartialArtist(faction).LastName, GameData.MartialArtistData.LastNames);
 
-        Assert.Null(MartialArtists.GenerateMartialArtist(null));
-        Assert.Equal(4, MartialArtists.MartialArtistCounter);
+        Assert.Empty(MartialArtists.GenerateMartialArtist().FactionRelationships);
+        GameData.MartialArtistData.LastNames.Clear();
+        Assert.Null(MartialArtists.GenerateMartialArtist(faction));
+        Assert.Equal(5, MartialArtists.MartialArtistCounter);
         var lines = Printed(MartialArtists.PrintMartialArtists).Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
-        Assert.Equal(4, lines.Length);
+        Assert.Equal(5, lines.Length);
         Assert.Equal(woman.LastName + " Lin - Female", lines[0]);
 
         MartialArtists.ClearMartialArtists();
