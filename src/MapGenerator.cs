@@ -127,16 +127,18 @@ public class MapGenerator : MonoBehaviour
 
     /// <summary>
     /// The first call always selects index 0 whatever the step; after that the index wraps at both
-    /// ends, so -1 from 0 goes to the last settlement.
+    /// ends, so -1 from 0 goes to the last settlement. With no settlements nothing changes.
     /// </summary>
     public void ChangeSelectedSettlement(int value)
     {
+        if (Settlements.SettlementList.Count() == 0)
+            return;
+
         if (currentlySelectedSettlement == null)
             currentlySelectedSettlement = 0;
         else
             currentlySelectedSettlement += value;
 
-        // With no settlements, Count() - 1 is -1 and the indexing in UpdateSettlementInfo throws.
         if (currentlySelectedSettlement == -1 && currentlySelectedSettlement != null)
             currentlySelectedSettlement = Settlements.SettlementList.Count() - 1;
 
@@ -349,8 +351,7 @@ public class MapGenerator : MonoBehaviour
 
     /// <summary>
     /// Paints a (2 * width + 1) by (2 * height + 1) block, 3x3 by default and 7x7 for the
-    /// selection. Only the flat index is bounds-checked, so a block near a side edge spills onto
-    /// the next row.
+    /// selection. Cells beyond the map's edges are skipped.
     /// </summary>
     private void SetColourForThisAndNeighbours(Color[] colourMap, int y, int x, Color settlementColour, int width = 1, int height = 1)
     {
@@ -359,7 +360,7 @@ public class MapGenerator : MonoBehaviour
             for (var j = -height; j <= height; j++)
             {
                 //https://stackoverflow.com/questions/7645118/indexoutofrangeexception-occured-when-using-square-filter
-                if ((y + i) * mapWidth + x + j < colourMap.Length && (y + i) * mapWidth + x + j >= 0)
+                if (x + j >= 0 && x + j < mapWidth && y + i >= 0 && y + i < mapHeight)
                     colourMap[(y + i) * mapWidth + (x + j)] = settlementColour;
             }
         }

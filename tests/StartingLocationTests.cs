@@ -64,6 +64,20 @@ public class StartingLocationTests
         Assert.Equal(settlements.Count - 1, map.currentlySelectedSettlement);
         map.ChangeSelectedSettlement(1);
         Assert.Equal(settlements[0].Name, map.SettlementName.text);
+
+        // The highlight stops at the map's left edge rather than running on at the right.
+        settlements[0].x = 0;
+        map.ChangeSelectedSettlement(0);
+        texture = scene.Display.meshRenderer.sharedMaterial.mainTexture;
+        Assert.NotEqual(map.selectedSettlementColor, texture.GetPixel(map.mapWidth - 1, settlements[0].y));
+
+        // A height range with no land between its limits gives no settlements to cycle through.
+        map.ReturnToWorldGeneration();
+        map.MaximumSettlementHeightSelect.value = map.MinimumSettlementHeightSelect.value;
+        map.GenerateMap();
+        map.ChangeSelectedSettlement(1);
+        Assert.Empty(Settlements.SettlementList);
+        Assert.Equal("", map.SettlementName.text);
     }
 
     [Fact]
