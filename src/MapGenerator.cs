@@ -139,10 +139,10 @@ public class MapGenerator : MonoBehaviour
         else
             currentlySelectedSettlement += value;
 
-        if (currentlySelectedSettlement == -1 && currentlySelectedSettlement != null)
+        if (currentlySelectedSettlement == -1)
             currentlySelectedSettlement = Settlements.SettlementList.Count() - 1;
 
-        if (currentlySelectedSettlement == Settlements.SettlementList.Count() && currentlySelectedSettlement != null)
+        if (currentlySelectedSettlement == Settlements.SettlementList.Count())
             currentlySelectedSettlement = 0;
         
         UpdateSettlementInfo(true);
@@ -409,7 +409,7 @@ public class MapGenerator : MonoBehaviour
         {
             var randomPoint = possibleSettlementPoints.Rand();
 
-            var settlement = Settlements.GenerateSettlement((int) randomPoint.x, (int) randomPoint.y);
+            Settlements.GenerateSettlement((int) randomPoint.x, (int) randomPoint.y);
         }
     }
 
